@@ -51,4 +51,12 @@ public class WaitToDrop : MonoBehaviour {
         GameObject WinCircleOrange = Instantiate(LargeCircleOrange, gameObject.transform.position, gameObject.transform.rotation) as GameObject;
     }
 
+    void OnCollisionEnter(Collision other){
+        // The level is complete when the two balls meet.
+        if (other.gameObject.GetComponent<WaitToDrop>() != null)
+        {
+            Globals.LevelCompleted = true;
+        }
+    }
+
 } // Class Ends

@@ -73,6 +73,7 @@ namespace UnityEngine {
 		public string name;
 
 		public static void Destroy(Object obj) => Host.Doomed.Add(obj);
+		// The clone is active, as one made from a prefab.
 		public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) {
 			var clone = new GameObject(original.name + "(Clone)") { tag = original.tag };
 			clone.transform.position = position;

@@ -121,9 +121,11 @@ public class InLevelButtons : MonoBehaviour {
 
 		Play.interactable = true;
 
-		// Stores this scene's build index, so finishing any level, even an earlier one, overwrites
-		// the unlocked value.
-		PlayerPrefs.SetInt ("LevelsUnlocked", SceneManager.GetActiveScene ().buildIndex);
+		// Stores this scene's build index only when it is higher, so finishing an earlier level
+		// keeps later ones unlocked.
+		if (SceneManager.GetActiveScene ().buildIndex > PlayerPrefs.GetInt ("LevelsUnlocked")) {
+			PlayerPrefs.SetInt ("LevelsUnlocked", SceneManager.GetActiveScene ().buildIndex);
+		}
 
 		LevelCompletePanel.SetActive (true);
 

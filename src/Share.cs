@@ -67,7 +67,7 @@ public class Share : MonoBehaviour {
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "You should try 'Brain Ball Physics' on Google Play https://play.google.com/store/apps/details?id=com.fenririo.brainballphysics");
 
             // set the type of file
-            intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+            intentObject.Call<AndroidJavaObject>("setType", "text/plain");
 
             // startActivity must be called on the current Unity activity, which comes from
             // UnityPlayer.currentActivity.

@@ -47,11 +47,12 @@ public class JobTests {
 	}
 
 	[Theory]
-	[InlineData(2, 5, 3)]
-	[InlineData(5, 25, 2)]
-	[InlineData(5, 31, 1)]
-	public void LevelEndAwardsStarsWhenTheBallsMeet(int shapes, int seconds, int stars) {
+	[InlineData(2, 5, 3, 0)]
+	[InlineData(5, 25, 2, 0)]
+	[InlineData(5, 31, 1, 3)]
+	public void LevelEndAwardsStarsWhenTheBallsMeet(int shapes, int seconds, int stars, int unlocked) {
 		PlayerPrefs.SetInt("LevelStarsLevel1", 2);
+		PlayerPrefs.SetInt("LevelsUnlocked", unlocked);
 		Draw(shapes);
 		Wait(seconds);
 		Scenes.Meet();
@@ -62,7 +63,7 @@ public class JobTests {
 		Assert.Equal(stars >= 2, ui.Star2.sprite == ui.StarOn);
 		Assert.Equal(stars == 3, ui.Star3.sprite == ui.StarOn);
 		Assert.Equal(Math.Max(stars, 2), PlayerPrefs.GetInt("LevelStarsLevel1"));
-		Assert.Equal(2, PlayerPrefs.GetInt("LevelsUnlocked"));
+		Assert.Equal(Math.Max(unlocked, 2), PlayerPrefs.GetInt("LevelsUnlocked"));
 		Assert.True(ui.LevelCompletePanel.activeSelf && ui.Play.interactable && ui.GetComponent<AudioSource>().isPlaying);
 		Assert.Null(GameObject.Find("CircleBlue"));
 		Assert.Equal(1, AdmobAd.Instance().InterstitialsAsked);
@@ -125,7 +126,7 @@ public class JobTests {
 		Scenes.Click("ShareButton");
 		Host.Frame(0.1f);
 		var intent = Assert.Single(AndroidJavaObject.CurrentActivity.started);
-		Assert.Equal(("android.intent.action.SEND", "image/jpeg"), (intent.action, intent.type));
+		Assert.Equal(("android.intent.action.SEND", "text/plain"), (intent.action, intent.type));
 		Assert.StartsWith("You should try 'Brain Ball Physics'", (string)intent.extras["android.intent.extra.TEXT"]);
 		Application.isEditor = true;
 		Scenes.Click("ShareButton");

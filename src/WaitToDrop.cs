@@ -35,7 +35,7 @@ public class WaitToDrop : MonoBehaviour {
             // Explosion
             if (BlueBall)
             {
-                GameObject WinCircleBlue = Instantiate(LargeCircleBlue, gameObject.transform.position, gameObject.transform.rotation) as GameObject;
+                Instantiate(LargeCircleBlue, gameObject.transform.position, gameObject.transform.rotation);
             }
             if (!BlueBall)
             {
@@ -48,7 +48,7 @@ public class WaitToDrop : MonoBehaviour {
 
     IEnumerator PauseABit(){
         yield return new WaitForSeconds(0.3f);
-        GameObject WinCircleOrange = Instantiate(LargeCircleOrange, gameObject.transform.position, gameObject.transform.rotation) as GameObject;
+        Instantiate(LargeCircleOrange, gameObject.transform.position, gameObject.transform.rotation);
     }
 
     void OnCollisionEnter(Collision other){

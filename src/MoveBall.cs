@@ -73,9 +73,9 @@ public class MoveBall : MonoBehaviour {
 
     }
 
-    void OnTriggerEnter (Collider thing){
+    void OnTriggerEnter (Collider other){
 		// Touching a Killer trigger flags the level as failed and removes this ball.
-		if (thing.tag == "Killer") {
+		if (other.tag == "Killer") {
 			Globals.LevelFailed = true;
 			Destroy(this.gameObject);
 		}
